@@ -35,6 +35,8 @@ public class MoveCamera : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider c) {
 		if (c.gameObject.tag.Equals("Player")) {
+			location = cam.transform.position + new Vector3(xMovement, yMovement, 0.0f);
+			isLerping = true;
 			print ("Move to location " + location);
 		}
 	}

@@ -22,14 +22,16 @@ public class GameState : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Game over fires once when lives go below zero; done stays true afterwards, so a later
-		// drop below zero does not reload the menu again.
+		// Game over fires once when lives go below zero; done is cleared once lives are back at zero
+		// or more, so the next game over loads the menu again.
 		if( lives < 0 && !done)
 		{
 			done = true;
 			lives = 2;
 			Application.LoadLevel("MainMenu");
 		}
+		else if( lives >= 0)
+			done = false;
 		
 		try
 		{
@@ -131,9 +133,9 @@ public class GameState : MonoBehaviour {
 		
 			if( GUI.Button( new Rect( Screen.width/2.5f,Screen.height/3f,157,50), "Exit"))
 			{
-				// Timescale is not restored here, so the main menu loads with whatever
-				// Time.timeScale was set on pause.
+				// Time runs again in the menu it loads.
 				unPaused = true;
+				Time.timeScale = 1;
 				Application.LoadLevel("MainMenu");
 			}
 		}

@@ -92,13 +92,11 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static int seedValue = Environment.TickCount;
-		static System.Random rng = new System.Random(seedValue);
+		static System.Random rng = new System.Random();
 
 		public static int seed
 		{
-			get => seedValue;
-			set { seedValue = value; rng = new System.Random(value); }
+			set => rng = new System.Random(value);
 		}
 
 		/// <summary>The upper bound is excluded.</summary>

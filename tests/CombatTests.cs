@@ -78,30 +78,18 @@ public class CombatTests
 		Assert.Equal((20, 0.5f), (Mega.health, Pos("MegaMan").y));
 		Assert.Equal("2", Find("MegaLivesAmount").GetComponent<TextMesh>().text);
 
-		Find("GameState").GetComponent<GameState>().lives = 0;
-		Mega.health = 2;
-		Touch("Tortoise");
-		Frames(1);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Equal(2, Find("GameState").GetComponent<GameState>().lives);
-	}
-
-	[Fact]
-	public void Game_over_loads_the_menu_again_the_second_time()
-	{
-		Stage();
+		// Game over, twice: the second loads the menu as the first did.
 		for (int round = 0; round < 2; round++)
 		{
-			Frames(2);
 			Find("GameState").GetComponent<GameState>().lives = 0;
 			Mega.health = 2;
 			Touch("Tortoise");
-			Frames(2);
+			Frames(1);
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Equal(2, Find("GameState").GetComponent<GameState>().lives);
 			Hold(1, KeyCode.Space);
 			Click(400, 300);
-			Frames(20);
+			Frames(21);
 		}
 	}
 

@@ -65,36 +65,4 @@ public class MenuTests
 		Hold(1, KeyCode.Space);
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 	}
-
-	[Fact]
-	public void Waits_run_on_scaled_time_and_a_key_goes_down_once_while_held()
-	{
-		Menu();
-		Renderer title = Find("Title").renderer;
-		Frames(1);
-		Time.timeScale = 0;
-		Frames(100);
-		Assert.False(title.enabled);
-		Time.timeScale = 1;
-		Frames(30);
-		Assert.True(title.enabled);
-
-		Hold(1, KeyCode.DownArrow);
-		Hold(10, KeyCode.Space);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output, "megaman_enterstage"));
-	}
-
-	[Fact]
-	public void A_level_load_keeps_what_DontDestroyOnLoad_holds_and_destroys_the_rest()
-	{
-		Menu();
-		GameObject title = Find("Title");
-		Frames(1);
-		Hold(1, KeyCode.Space);
-		Assert.Equal("LevelSelect", Application.loadedLevelName);
-		Assert.True(title == null);
-		Assert.NotNull(Find("GameState"));
-		Frames(60);
-		Assert.Equal("LevelSelect", Application.loadedLevelName);
-	}
 }

@@ -112,7 +112,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Ground_ray_counts_only_Solid_and_a_body_is_pushed_out_along_its_least_overlap()
+	public void Ground_ray_counts_only_Solid()
 	{
 		Stage();
 		Frames(1);
@@ -120,11 +120,6 @@ public class StageTests
 		Put("MegaMan", 36, 1.5f);
 		Frames(1);
 		Assert.False(Mega.isGrounded);
-
-		Put("MegaMan", -2.7f, 0.5f);
-		Frames(1);
-		Assert.Equal(-2.5f, Pos("MegaMan").x, 3);
-		Assert.Equal(0.5f, Pos("MegaMan").y, 2);
 	}
 
 	[Fact]

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		internal virtual Vector3 Offset => Vector3.zero;
 		internal virtual Vector3 Size => new Vector3(1, 1, 1);
 
 		/// <summary>The box in the world: size times the size of the scale product up the parents.</summary>
@@ -21,7 +20,7 @@ namespace UnityEngine
 			{
 				s = new Vector3(s.x * Math.Abs(t.localScale.x), s.y * Math.Abs(t.localScale.y), s.z * Math.Abs(t.localScale.z));
 			}
-			Vector3 c = transform.position + Offset;
+			Vector3 c = transform.position;
 			min = c - s / 2;
 			max = c + s / 2;
 		}
@@ -32,10 +31,8 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
-		internal override Vector3 Offset => center;
 		internal override Vector3 Size => size;
 	}
 

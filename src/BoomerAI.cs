@@ -275,8 +275,8 @@ public class BoomerAI : MonoBehaviour {
 		// something.
 		while(Mathf.Abs(currentPosition.x - transform.position.x) <= dashLimit)
 		{
-			// Probes half a unit along the negative localScale.x axis for a wall.
-			if(!Physics.Raycast(transform.position, new Vector3(-transform.localScale.x,0,0), out rayHit, .5f))
+			// Probes half a unit ahead, along the localScale.x axis it moves on, for a wall.
+			if(!Physics.Raycast(transform.position, new Vector3(transform.localScale.x,0,0), out rayHit, .5f))
 			
 			{
 				transform.Translate((transform.localScale.x * dashForce), 0, 0, Space.Self);

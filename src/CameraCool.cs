@@ -17,8 +17,8 @@ public class CameraCool : MonoBehaviour {
 	}
 	
 	void OnGUI () {
-		// Debug output; fails if no object is tagged Player.
-		GUILayout.Label("Megaman isVisible : " + GameObject.FindGameObjectWithTag("Player").renderer.isVisible);
+		// Debug output; fails if there is no MegaMan.
+		GUILayout.Label("Megaman isVisible : " + GameObject.Find("MegaMan").renderer.isVisible);
 		GUILayout.Label("Target isVisible : " + target.renderer.isVisible);
 	}
 	

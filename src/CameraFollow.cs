@@ -50,7 +50,7 @@ public class CameraFollow : MonoBehaviour {
 	void Update () {
 		// Stops following once the player object is gone, for example after a kill zone destroys
 		// it.
-		if(!GameObject.FindGameObjectWithTag("Player"))
+		if(!GameObject.Find("MegaMan"))
 		{
 			return;
 		}

@@ -11,8 +11,8 @@ public class Enemy : MonoBehaviour {
 	void OnTriggerEnter(Collider c){
 	
 		// Only objects whose name contains Bullet and whose tag is Player deal damage, so enemy
-		// shots that take the enemy's tag never hurt enemies.
-		if(c.gameObject.name.Contains("Bullet") && c.gameObject.tag == "Player"){
+		// shots that take the enemy's tag never hurt enemies; an enemy already at 0 takes no more.
+		if(c.gameObject.name.Contains("Bullet") && c.gameObject.tag == "Player" && health > 0){
 			// Restarting hit makes a new hit renew the full one-second red flash.
 			StopCoroutine("hit");
 			StartCoroutine("hit");
@@ -59,6 +59,9 @@ public class Enemy : MonoBehaviour {
 		renderer.enabled = false;
 		collider.enabled = false;
 		GameObject.Find("boomerHealth").renderer.enabled = false;
+		// The hidden boss stops attacking and throwing while the stage-clear plays.
+		GetComponent<BoomerAI>().StopAllCoroutines();
+		GetComponent<EnemyShoot>().enabled = false;
 
 		GameObject.Find("bossmusic").audio.Stop();
 		GameObject.Find("MegaMan").audio.PlayOneShot((AudioClip) Resources.Load("Sounds/music_stageclear"));

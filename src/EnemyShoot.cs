@@ -19,9 +19,9 @@ public class EnemyShoot : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		bool patrolling = false;
-		if(GameObject.FindGameObjectWithTag("Player") == null)		return;
+		if(GameObject.Find("MegaMan") == null)		return;
 
-		Vector3 currentPosition = GameObject.FindGameObjectWithTag("Player").transform.position;
+		Vector3 currentPosition = GameObject.Find("MegaMan").transform.position;
 		
 		// Enemies that don't target the player run the logic at any range; targeting ones only
 		// within atkDistance.

@@ -50,12 +50,13 @@ public class GameState : MonoBehaviour {
 		{
 			unPaused = !unPaused;
 			// Enemy-tagged objects named with "Bullet" carry PlayerShot instead of Enemy and
-			// EnemyShoot, so they are toggled separately.
+			// EnemyShoot, so they are toggled separately. Boomer's thrower is only on during its
+			// throws, so unpausing leaves it off.
 			foreach( GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
 			{
 				if(!enemy.name.Contains("Bullet"))
 				{
-				    enemy.GetComponent<EnemyShoot>().enabled = unPaused;
+				    enemy.GetComponent<EnemyShoot>().enabled = unPaused && !enemy.name.Contains("Boomer");
 					enemy.GetComponent<Enemy>().canMove = unPaused;
 					enemy.GetComponent<Enemy>().canShoot = unPaused;
 				}
@@ -106,7 +107,7 @@ public class GameState : MonoBehaviour {
 			    {
 				    if(!enemy.name.Contains("Bullet"))
 					{				    
-				        enemy.GetComponent<EnemyShoot>().enabled = unPaused;
+				        enemy.GetComponent<EnemyShoot>().enabled = unPaused && !enemy.name.Contains("Boomer");
 					    enemy.GetComponent<Enemy>().canMove = unPaused;
 					    enemy.GetComponent<Enemy>().canShoot = unPaused;
 					}
@@ -136,6 +137,7 @@ public class GameState : MonoBehaviour {
 				// Time runs again in the menu it loads.
 				unPaused = true;
 				Time.timeScale = 1;
+				currentState = string.Empty;
 				Application.LoadLevel("MainMenu");
 			}
 		}

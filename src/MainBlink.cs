@@ -49,7 +49,7 @@ public class MainBlink : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		if( Input.GetKeyDown(KeyCode.Space))
+		if( Input.GetKeyDown(KeyCode.Space) && !selected)
 		{
 			StartCoroutine("select");
 			// Set after starting select so blink exits its loop on its next wake and stops

@@ -11,8 +11,8 @@ public class MegaManAnimations : MonoBehaviour {
 	public bool onLadder = false;
 	
 	/// <summary>
-	/// Run cycle uses frames 1 to 4, where 1 means the cycle has to restart; climbing only uses
-	/// frames 1 to 3.
+	/// Run cycle uses frames 1 to 4, where 1 means the cycle has to restart; climbing uses frames
+	/// 1 to 3 and starts over from a run's frame 4.
 	/// </summary>
 	public int currFrame = 1;
 
@@ -92,9 +92,9 @@ public class MegaManAnimations : MonoBehaviour {
 			}
 			else if(climbing)
 			{
-				// Frame 1 shows climbL once, then frames 2 and 3 alternate every climbAnimLength
-				// seconds.
-				if(currFrame==1)
+				// Frame 1, or a run's frame 4, shows climbL once, then frames 2 and 3 alternate every
+				// climbAnimLength seconds.
+				if(currFrame==1 || currFrame==4)
 				{
 					renderer.material.SetTextureOffset("_MainTex",new Vector2(climbL,0f));
 					currFrame = 2;

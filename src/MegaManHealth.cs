@@ -90,7 +90,7 @@ public class MegaManHealth : MonoBehaviour {
 	void Update () {
 	    // Reads controller health each frame; values outside 0..28, such as negatives after a hit,
 	    // match no case and leave the last texture shown.
-	    health = GameObject.FindGameObjectWithTag("Player").GetComponent<MegaManController>().health;
+	    health = GameObject.Find("MegaMan").GetComponent<MegaManController>().health;
       
         switch(health) {
         case 0: renderer.material.mainTexture = textures[0]; break;

@@ -27,8 +27,8 @@ public class WallTurretAnimations : MonoBehaviour {
 	  currTime += Time.deltaTime;
 		if(isMoving)
 		{
-	  // When moving, frames 1 to 3 show move1, then move2 after 0.15 seconds, then the 0.0 cell at
-	  // once.
+	  // When moving, frames 1 to 3 show move1, then move2 after 0.15 seconds, then the 0.0 cell
+	  // 0.15 seconds later.
 	  if(currFrame == 1)
 		{
 		renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, move1));
@@ -41,8 +41,7 @@ public class WallTurretAnimations : MonoBehaviour {
 	  currFrame = 3;
 	  currTime = 0;
 	  }
-	  // Frame 3 does not wait, so move2 shows for a single frame before the 0.0 cell.
-	  if(currFrame == 3)
+	  if(currFrame == 3 && currTime >= accelAnimLength)
 		{
 	  renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
 	  currFrame = 4;

@@ -87,13 +87,14 @@ public class BossTests
 					Assert.Equal(18, Mega.health);
 				}
 				if (Boss.currentAttack != "Dash") continue;
-				Frames(45);
+				Frames(44);
 				float x = Pos("Boomer").x;
 				Frames(1);
 				Assert.Equal(x - 1, Pos("Boomer").x, 0.01);
 				Frames(10);
 				Assert.False(Boss.isDashing);
-				Assert.InRange(Pos("Boomer").x, 209.99f, 211.01f);
+				// The probe ahead meets the player, so the dash stops there.
+				Assert.Equal(213, Pos("Boomer").x, 0.01);
 			}
 		}
 	}
@@ -138,9 +139,9 @@ public class BossTests
 		Assert.False(Find("Boomer").renderer.enabled || Find("Boomer").collider.enabled || Find("boomerHealth").renderer.enabled);
 		Assert.NotNull(Find("Sparkle Rising(Clone)"));
 		Assert.Contains("audio: music_stageclear", Output);
-		Put("MegaMan", 199, 0.5f);
+		int health = Mega.health;
 		Frames(400);
-		Assert.Equal("boomer_kuwanger", Application.loadedLevelName);
+		Assert.Equal((health, "boomer_kuwanger"), (Mega.health, Application.loadedLevelName));
 		Frames(30);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}

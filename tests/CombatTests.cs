@@ -160,6 +160,14 @@ public class CombatTests
 		Hold(1, KeyCode.Slash);
 		Frames(1);
 		Assert.Equal(60f / 90f, OffsetX("MegaMan"));
+		Put("MegaMan", 10.8f, 0.5f);
+		Frames(30);
+		Engine.SetKey(KeyCode.D, true);
+		Frames(12);
+		Hold(25, KeyCode.Space, KeyCode.W);
+		Engine.SetKey(KeyCode.D, false);
+		Assert.True(Mega.isAttachedToLadder);
+		Assert.Equal(40f / 90f, OffsetX("MegaMan"));
 	}
 
 	[Fact]
@@ -295,7 +303,7 @@ public class CombatTests
 		}
 		Assert.Equal(new[] { 0f, 0.25f, 0.5f, 0.75f, 0f }, tortoise);
 		Assert.Equal(new[] { 0f, 0.2f, 0.4f, 0.6f, 0f }, faller);
-		Assert.Equal(new[] { 0.4f, 0f }, turret.Distinct());
+		Assert.Equal(new[] { 0.4f, 0.2f, 0f }, turret.Distinct());
 		Put("MegaMan", 86, 0.5f);
 		Frames(2);
 		Assert.Equal(0.6f, Find("WallTurret").renderer.material.GetTextureOffset("_MainTex").y);
@@ -322,17 +330,17 @@ public class CombatTests
 
 		Click(400, 425);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(Mega.enabled && Find("Bullet").GetComponent<PlayerShot>().enabled);
+		Assert.True(Mega.enabled && Find("Bullet").GetComponent<PlayerShot>().enabled && !Find("Boomer").GetComponent<EnemyShoot>().enabled);
 		Frames(1);
 		Assert.NotEqual(tortoise, Pos("Tortoise"));
 		Hold(1, KeyCode.Escape);
 		Hold(1, KeyCode.Escape);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal((1f, false), (Time.timeScale, Find("Boomer").GetComponent<EnemyShoot>().enabled));
 
 		Hold(1, KeyCode.Escape);
 		Click(400, 375);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal((1f, ""), (Time.timeScale, Find("GameState").GetComponent<GameState>().currentState));
 		Frames(31);
 		Assert.True(Find("Title").renderer.enabled);
 		Hold(1, KeyCode.Space);

@@ -168,6 +168,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Stops every coroutine this behaviour started.</summary>
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this))
+			{
+				c.done = true;
+			}
+		}
+
 		public static void print(object message) => Debug.Log(message);
 	}
 

@@ -73,7 +73,6 @@ public class Enemy : MonoBehaviour {
 		GameObject.Find("MegaMan").audio.PlayOneShot((AudioClip) Resources.Load("Sounds/enemy_gettinghit"));
 		if (name == "Boomer")
 		{
-			string attack = GetComponent<BoomerAI>().currentAttack;
 			GetComponent<Enemy>().canMove = false;
 			GetComponent<Enemy>().canShoot = false;
 			GetComponent<BoomerAI>().isDamaged = true;

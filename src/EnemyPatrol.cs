@@ -58,8 +58,7 @@ public class EnemyPatrol : MonoBehaviour {
 			RaycastHit rayHit;
 			if(helper.collider.Raycast(ray, out rayHit, 1000.0F)) {
 				Debug.DrawLine(transform.position, rayHit.point);
-				Vector3 pointMinMega = rayHit.point - transform.position;
-				Vector3 newVec = pointMinMega;
+				Vector3 newVec = rayHit.point - transform.position;
 				float dist = newVec.magnitude; 
 				// dist is zero when the click lands on this object's position, which gives a NaN
 				// direction.

@@ -34,7 +34,7 @@ public class EnemyShoot : MonoBehaviour {
 			// Sign of the player's side; zero counts as right.
 			int right = (normVector.x >= 0) ? 1 : -1;		//Left = -1, Right = 1 
 			
-			Vector3 scale = new Vector3((float) right,0,0);		//Scales enemy shot offset.
+			Vector3 scale = new Vector3(right,0,0);		//Scales enemy shot offset.
 			Vector3 shotScaledOffset = scaleShot(shootOffset, scale);
 			Vector3 calculatedPointToShootFrom = transform.position + shotScaledOffset;
 			

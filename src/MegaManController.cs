@@ -391,7 +391,7 @@ public class MegaManController : SpriteAnimator {
 			} else if (chargeTimer >= medShotTimer) {
 				// Medium charge
 				if (transform.GetChildCount() < 1) {
-					GameObject chargeEffect = Instantiate (Resources.Load("ChargeMed"), new Vector3((float)(facing * 3), 0f, 1f), transform.rotation) as GameObject;
+					GameObject chargeEffect = Instantiate (Resources.Load("ChargeMed"), new Vector3(facing * 3, 0f, 1f), transform.rotation) as GameObject;
 					chargeEffect.transform.parent = transform;
 					chargeEffect.transform.position = new Vector3(transform.position.x + 0.35f*facing, transform.position.y - 0.1f, transform.position.z - 5f);
 				}
@@ -406,10 +406,10 @@ public class MegaManController : SpriteAnimator {
 			isCharging = false;
 			keyDown = false;
 			lastShot = Time.time;
-			direction = new Vector3( (float)facing, 0f, 0f );
+			direction = new Vector3( facing, 0f, 0f );
 			// Offset x is multiplied by facing so the muzzle sits on the facing side; zero
 			// components of s leave b unchanged.
-			Vector3 shootLoc = transform.position + scaleShot(shootOffset, new Vector3( (float)facing, 0f, 0f));
+			Vector3 shootLoc = transform.position + scaleShot(shootOffset, new Vector3( facing, 0f, 0f));
 			// Release removes the charge effects parented under the player.
 			foreach (Transform child in transform) {
 				Destroy(child.gameObject);

@@ -7,8 +7,8 @@ public class SpriteAnimator : MonoBehaviour {
 	
 	public void SetTexture (Texture2D texture) {
 	  try{
-  		if ((this.GetComponent <MeshRenderer>() as MeshRenderer).material.mainTexture != texture) {
-	  		(this.GetComponent <MeshRenderer>() as MeshRenderer).material.mainTexture = texture;
+  		if (this.GetComponent <MeshRenderer>().material.mainTexture != texture) {
+	  		this.GetComponent <MeshRenderer>().material.mainTexture = texture;
 		  }
 	  }
 	  catch{}

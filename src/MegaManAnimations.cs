@@ -55,7 +55,7 @@ public class MegaManAnimations : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		renderer.material.SetTextureOffset("_MainTex",new Vector2(0f,0f));
+		renderer.material.SetTextureOffset("_MainTex",new Vector2(stand,0f));
 	}
 	
 	// Update is called once per frame
@@ -199,7 +199,7 @@ public class MegaManAnimations : MonoBehaviour {
 		else
 		{
 		    // Standing resets the run cycle to frame 1, so running always starts from run1.
-		    renderer.material.SetTextureOffset("_MainTex",new Vector2(0,0));
+		    renderer.material.SetTextureOffset("_MainTex",new Vector2(stand,0));
 		    currFrame = 1;
 		
 			if(shooting)

@@ -27,7 +27,7 @@ public class WallTurretAnimations : MonoBehaviour {
 	  currTime += Time.deltaTime;
 		if(isMoving)
 		{
-	  // When moving, frames 1 to 3 show move1, then move2 after 0.15 seconds, then the 0.0 cell
+	  // When moving, frames 1 to 3 show move1, then move2 after 0.15 seconds, then move3
 	  // 0.15 seconds later.
 	  if(currFrame == 1)
 		{
@@ -43,7 +43,7 @@ public class WallTurretAnimations : MonoBehaviour {
 	  }
 	  if(currFrame == 3 && currTime >= accelAnimLength)
 		{
-	  renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
+	  renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, move3));
 	  currFrame = 4;
 	  currTime = 0;
 	  }

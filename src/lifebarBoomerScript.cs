@@ -51,7 +51,7 @@ public class lifebarBoomerScript : MonoBehaviour {
   IEnumerator HealthBar()
   {
     int i = 0;
-    while (i < 28)
+    while (i < maxHealth)
     {
       renderer.material.mainTexture = textures[i];
       yield return new WaitForSeconds(0.05f);

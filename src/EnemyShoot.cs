@@ -21,15 +21,15 @@ public class EnemyShoot : MonoBehaviour {
 		bool patrolling = false;
 		if(GameObject.Find("MegaMan") == null)		return;
 
-		Vector3 currentPosition = GameObject.Find("MegaMan").transform.position;
+		Vector3 megaPosition = GameObject.Find("MegaMan").transform.position;
 		
 		// Enemies that don't target the player run the logic at any range; targeting ones only
 		// within atkDistance.
-		if(Vector3.Distance(gameObject.transform.position, currentPosition) < atkDistance || !targetMega)
+		if(Vector3.Distance(gameObject.transform.position, megaPosition) < atkDistance || !targetMega)
 		{	
 
 			Vector3 dir;
-			Vector3 newVector = currentPosition - transform.position;
+			Vector3 newVector = megaPosition - transform.position;
 			Vector3 normVector = newVector.normalized;
 			// Sign of the player's side; zero counts as right.
 			int right = (normVector.x >= 0) ? 1 : -1;		//Left = -1, Right = 1 
@@ -40,7 +40,7 @@ public class EnemyShoot : MonoBehaviour {
 			
 			if(targetMega)
 			{
-				dir = currentPosition - calculatedPointToShootFrom;
+				dir = megaPosition - calculatedPointToShootFrom;
 				GetComponent<Enemy>().facing = right;
 				GetComponent<Enemy>().canMove = false;
 			}
